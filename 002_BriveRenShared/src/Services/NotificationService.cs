@@ -1,0 +1,38 @@
+using BriveRen.Shared.Interfaces;
+using BriveRen.Shared.Models;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.SignalR.Client;
+using System.Threading.Tasks;
+
+namespace BriveRen.Shared.Services
+{
+    public class NotificationService : IAsyncDisposable, INotificationService
+    {
+        private readonly HubConnection _hubConnection;
+
+        public NotificationService(NavigationManager navigationManager)
+        {
+			_hubConnection = new HubConnectionBuilder()
+                .WithUrl(navigationManager.ToAbsoluteUri("/NotificationHub"))
+                .Build();
+
+            _hubConnection.On<Item>("ItemChanged", (post) => {
+				ItemChanged?.Invoke(post);
+			});
+
+            _ = _hubConnection.StartAsync();
+        }
+
+		public event Action<Item>? ItemChanged;
+
+		public async Task SendNotificationAsync(Item item)
+        {
+            await _hubConnection.SendAsync("SendNotification", item);
+        }
+
+        public async ValueTask DisposeAsync()
+        {
+            await _hubConnection.DisposeAsync();
+        }
+	}
+}
