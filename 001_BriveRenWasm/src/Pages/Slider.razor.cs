@@ -1,9 +1,6 @@
 using BlazorBootstrap;
 using Blazored.LocalStorage;
 using BriveRen.Shared.Models;
-using BriveRen.Shared.Models.DTOs;
-using BriveRen.Shared.Models.Entity;
-using BriveRen.Shared.Models.Generic;
 using BriveRen.Wasm.Layout;
 using BriveRen.Wasm.Utils;
 using Microsoft.AspNetCore.Components;

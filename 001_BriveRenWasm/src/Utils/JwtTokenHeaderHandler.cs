@@ -1,6 +1,5 @@
 using Blazored.LocalStorage;
 using BriveRen.Shared.Models;
-using BriveRen.Shared.Models.Generic;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.WebAssembly.Http;
@@ -50,7 +49,7 @@ namespace BriveRen.Wasm.Utils
 
 
         }
-        public static async Task LogOut(ILocalStorageService localStorage)
+        public static async Task LogOut(this ILocalStorageService localStorage)
         {
             // Signing out stores null under the key rather than removing it, and IsLoggedIn treats
             // a null value as signed out.

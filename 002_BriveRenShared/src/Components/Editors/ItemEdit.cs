@@ -9,7 +9,6 @@ using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
 using BriveRen.Shared.Services;
 using Microsoft.AspNetCore.Components.Web;
-using BriveRen.Shared.DbContext;
 using Microsoft.JSInterop;
 
 namespace BriveRen.Shared.Components.Editors
