@@ -114,9 +114,8 @@ public class Favourites : ComponentBase
         IsLoggedIn = await Security.IsLoggedIn(_localStorage);
         if(!IsLoggedIn)
         {
-            // The forced navigation reloads the page, but the method keeps running and still
-            // requests the favourites while the reload is pending.
             NavManager.NavigateTo("/profile", true);
+            return;
         }
         // With no APIBaseUrl configured, the requests use a path relative to the app's own base
         // address.

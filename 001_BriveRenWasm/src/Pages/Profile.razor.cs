@@ -91,7 +91,7 @@ namespace BriveRen.Wasm.Pages
         /// The sequence numbers passed to the builder must stay the same for each source position
         /// across renders. Blazor diffs render trees by these numbers, so two calls must never
         /// share one. The signed-in branch uses 9–179 and the signed-out branch uses 180–228, so
-        /// switching branches is seen as replacing content.
+        /// switching branches is seen as replacing content; the alert after both uses 46–58.
         /// </summary>
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
@@ -161,31 +161,6 @@ namespace BriveRen.Wasm.Pages
                 builder.AddContent(45, userProfile?.FavouriteCount);
                 builder.CloseElement();
                 builder.CloseElement();
-
-                // The alert appears only after a save, log-in or log-out attempt has set
-                // UpdateResult. It starts out empty, so nothing shows on first load.
-                if (Extensions.HasValue(UpdateResult))
-                {
-                    builder.OpenComponent<Alert>(46);
-                    builder.AddComponentParameter(47, "Color", AlertColor.Info);
-                    builder.AddComponentParameter(48, "Class", "border-0 mt-4 fw-bold shadow-sm");
-                    builder.AddComponentParameter(49, "Dismissable", true);
-                    builder.AddAttribute(50, "ChildContent", (RenderFragment)(alert =>
-                    {
-                        alert.OpenComponent<Icon>(51);
-                        alert.AddComponentParameter(52, "Class", "me-1");
-                        alert.AddComponentParameter(53, "Name", IconName.ExclamationCircleFill);
-                        alert.CloseComponent();
-                        alert.AddMarkupContent(54, "\r\n                    ");
-                        alert.AddContent(55, UpdateResult);
-                        alert.AddContent(56, " (");
-                        // DateTime.Now is read on every render, not when the result was set. Any
-                        // later re-render moves the shown time forward.
-                        alert.AddContent(57, DateTime.Now);
-                        alert.AddMarkupContent(58, ")\r\n                ");
-                    }));
-                    builder.CloseComponent();
-                }
 
                 // Reminders
                 builder.OpenElement(59, "div");
@@ -436,6 +411,31 @@ namespace BriveRen.Wasm.Pages
                 builder.CloseElement();
                 builder.CloseElement();
                 builder.CloseElement();
+            }
+
+            // The alert appears only after a save, log-in or log-out attempt has set
+            // UpdateResult. It starts out empty, so nothing shows on first load.
+            if (Extensions.HasValue(UpdateResult))
+            {
+                builder.OpenComponent<Alert>(46);
+                builder.AddComponentParameter(47, "Color", AlertColor.Info);
+                builder.AddComponentParameter(48, "Class", "border-0 mt-4 fw-bold shadow-sm");
+                builder.AddComponentParameter(49, "Dismissable", true);
+                builder.AddAttribute(50, "ChildContent", (RenderFragment)(alert =>
+                {
+                    alert.OpenComponent<Icon>(51);
+                    alert.AddComponentParameter(52, "Class", "me-1");
+                    alert.AddComponentParameter(53, "Name", IconName.ExclamationCircleFill);
+                    alert.CloseComponent();
+                    alert.AddMarkupContent(54, "\r\n                    ");
+                    alert.AddContent(55, UpdateResult);
+                    alert.AddContent(56, " (");
+                    // DateTime.Now is read on every render, not when the result was set. Any
+                    // later re-render moves the shown time forward.
+                    alert.AddContent(57, DateTime.Now);
+                    alert.AddMarkupContent(58, ")\r\n                ");
+                }));
+                builder.CloseComponent();
             }
 
             builder.CloseElement();

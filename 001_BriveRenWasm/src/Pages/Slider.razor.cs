@@ -16,6 +16,7 @@ namespace BriveRen.Wasm.Pages
         [Inject] ILocalStorageService _localStorage { get; set; } = default!;
         [Inject] HttpClient httpClient { get; set; } = default!;
         [Inject] IConfiguration Configuration { get; set; } = default!;
+        [Inject] NavigationManager NavManager { get; set; } = default!;
         public bool FirstSlide =true; 
         public bool LastSlide; 
         /// <summary>
@@ -60,7 +61,7 @@ namespace BriveRen.Wasm.Pages
 
         private void Complete()
         {
-         
+            NavManager.NavigateTo("/");
         }
 
         private class CarouselSlide

@@ -45,8 +45,8 @@ namespace BriveRen.Shared.Components.Editors
         protected override async Task OnParametersSetAsync()
         {
             // This runs after OnInitializedAsync completes and again on every parameter change, so
-            // a new Id replaces CurrentItem and drops unsaved edits.
-            CurrentItem = new Item { Title = "New item" };
+            // a new Id loads that item into CurrentItem and drops unsaved edits.
+            CurrentItem = await _api.GetItemByIdAsync(Id);
             await base.OnParametersSetAsync();
         }
 
