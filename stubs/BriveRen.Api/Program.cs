@@ -102,15 +102,17 @@ app.MapPost("/api/app/feedbacks", (CardItem card, HttpRequest request, Applicati
 app.MapGet("/api/app/search", (string q, HttpRequest request, ApplicationDbContext db) =>
     Cards(Published(db).Where(i => i.Title!.Contains(q) || i.Teaser!.Contains(q) || i.Text!.Contains(q)).ToList(), db, CallerId(request)));
 
+// Writes to items and categories need a valid Bearer.
+var writes = app.MapGroup("/api").AddEndpointFilter(async (context, next) =>
+    CallerId(context.HttpContext.Request) == null ? Results.Unauthorized() : await next(context));
+
 app.MapGet("/api/items", (ApplicationDbContext db) => Results.Json(db.Items.ToList(), preserve));
 
 app.MapGet("/api/items/{id:int}", (int id, ApplicationDbContext db) =>
     db.Items.Include(i => i.Categories).FirstOrDefault(i => i.ItemId == id) is { } item ? Results.Json(item, preserve) : Results.NotFound());
 
-app.MapPost("/api/items", async (HttpRequest request, ApplicationDbContext db) =>
+writes.MapPost("/items", async (HttpRequest request, ApplicationDbContext db) =>
 {
-    if (CallerId(request) == null)
-        return Results.Unauthorized();
     var item = (await request.ReadFromJsonAsync<Item>(preserve))!;
     item.ItemId = 0;
     item.Categories = StoredCategories(db, item.Categories);
@@ -119,10 +121,8 @@ app.MapPost("/api/items", async (HttpRequest request, ApplicationDbContext db) =
     return Results.Ok(item);
 });
 
-app.MapPut("/api/items/{id:int}", async (int id, HttpRequest request, ApplicationDbContext db) =>
+writes.MapPut("/items/{id:int}", async (int id, HttpRequest request, ApplicationDbContext db) =>
 {
-    if (CallerId(request) == null)
-        return Results.Unauthorized();
     var sent = (await request.ReadFromJsonAsync<Item>(preserve))!;
     if (db.Items.Include(i => i.Categories).FirstOrDefault(i => i.ItemId == id) is not { } item)
         return Results.NotFound();
@@ -136,22 +136,16 @@ app.MapPut("/api/items/{id:int}", async (int id, HttpRequest request, Applicatio
     return Results.Ok();
 });
 
-app.MapDelete("/api/items/{id:int}", (int id, HttpRequest request, ApplicationDbContext db) =>
-{
-    if (CallerId(request) == null)
-        return Results.Unauthorized();
-    return db.Items.Where(i => i.ItemId == id).ExecuteDelete() == 1 ? Results.Ok() : Results.NotFound();
-});
+writes.MapDelete("/items/{id:int}", (int id, ApplicationDbContext db) =>
+    db.Items.Where(i => i.ItemId == id).ExecuteDelete() == 1 ? Results.Ok() : Results.NotFound());
 
 app.MapGet("/api/categories", (ApplicationDbContext db) => Results.Json(db.Categories.ToList(), preserve));
 
 app.MapGet("/api/categories/{id:int}", (int id, ApplicationDbContext db) =>
     db.Categories.Find(id) is { } category ? Results.Json(category, preserve) : Results.NotFound());
 
-app.MapPost("/api/categories", async (HttpRequest request, ApplicationDbContext db) =>
+writes.MapPost("/categories", async (HttpRequest request, ApplicationDbContext db) =>
 {
-    if (CallerId(request) == null)
-        return Results.Unauthorized();
     var category = (await request.ReadFromJsonAsync<Category>(preserve))!;
     category.CategoryId = 0;
     db.Categories.Add(category);
@@ -159,10 +153,8 @@ app.MapPost("/api/categories", async (HttpRequest request, ApplicationDbContext 
     return Results.Ok(category);
 });
 
-app.MapPut("/api/categories/{id:int}", async (int id, HttpRequest request, ApplicationDbContext db) =>
+writes.MapPut("/categories/{id:int}", async (int id, HttpRequest request, ApplicationDbContext db) =>
 {
-    if (CallerId(request) == null)
-        return Results.Unauthorized();
     var sent = (await request.ReadFromJsonAsync<Category>(preserve))!;
     if (db.Categories.Find(id) is not { } category)
         return Results.NotFound();
@@ -173,12 +165,8 @@ app.MapPut("/api/categories/{id:int}", async (int id, HttpRequest request, Appli
     return Results.Ok();
 });
 
-app.MapDelete("/api/categories/{id:int}", (int id, HttpRequest request, ApplicationDbContext db) =>
-{
-    if (CallerId(request) == null)
-        return Results.Unauthorized();
-    return db.Categories.Where(c => c.CategoryId == id).ExecuteDelete() == 1 ? Results.Ok() : Results.NotFound();
-});
+writes.MapDelete("/categories/{id:int}", (int id, ApplicationDbContext db) =>
+    db.Categories.Where(c => c.CategoryId == id).ExecuteDelete() == 1 ? Results.Ok() : Results.NotFound());
 
 app.MapHub<NotificationHub>("/NotificationHub");
 app.MapFallbackToFile("index.html");
