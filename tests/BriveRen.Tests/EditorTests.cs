@@ -1,6 +1,5 @@
 using System.Net;
 using System.Text.Json;
-using System.Text.Json.Serialization;
 using BriveRen.Shared.Components.Editors;
 using BriveRen.Shared.Models;
 using BriveRen.Shared.Services;
@@ -13,8 +12,6 @@ namespace BriveRen.Tests
 {
     public class EditorTests : PageTest
     {
-        private static readonly JsonSerializerOptions Preserve = new(JsonSerializerDefaults.Web) { ReferenceHandler = ReferenceHandler.Preserve };
-
         public EditorTests()
         {
             Services.AddSingleton<IItemApiService>(sp => new ItemApiService(new HttpClient(Api), sp.GetRequiredService<NavigationManager>(), Notifications));

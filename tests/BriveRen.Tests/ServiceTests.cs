@@ -1,6 +1,5 @@
 using System.Net;
 using System.Text.Json;
-using System.Text.Json.Serialization;
 using BriveRen.Shared.Models;
 using BriveRen.Shared.Services;
 using BriveRen.Wasm.Utils;
@@ -18,9 +17,8 @@ namespace BriveRen.Tests
         [Fact]
         public async Task Items_and_categories_travel_over_http_and_create_and_update_notify()
         {
-            var preserve = new JsonSerializerOptions(JsonSerializerDefaults.Web) { ReferenceHandler = ReferenceHandler.Preserve };
             var prayer = new Category { CategoryId = 1, CategoryName = "Prayer" };
-            Api.Answers["GET /api/items"] = JsonSerializer.SerializeToElement(new[] { new Item { ItemId = 3, Categories = [prayer] }, new Item { ItemId = 4, Categories = [prayer] } }, preserve);
+            Api.Answers["GET /api/items"] = JsonSerializer.SerializeToElement(new[] { new Item { ItemId = 3, Categories = [prayer] }, new Item { ItemId = 4, Categories = [prayer] } }, Preserve);
             Api.Answers["POST /api/items"] = new Item { ItemId = 9, Title = "New" };
             Api.Answers["PUT /api/items/9"] = HttpStatusCode.OK;
             Api.Answers["GET /api/categories/1"] = prayer;

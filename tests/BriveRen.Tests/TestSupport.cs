@@ -1,5 +1,7 @@
 using System.Net;
 using System.Net.Http.Json;
+using System.Text.Json;
+using System.Text.Json.Serialization;
 using Blazored.LocalStorage;
 using BriveRen.Shared.Interfaces;
 using BriveRen.Shared.Models;
@@ -41,6 +43,8 @@ namespace BriveRen.Tests
     /// </summary>
     public abstract class PageTest : BunitContext
     {
+        protected static readonly JsonSerializerOptions Preserve = new(JsonSerializerDefaults.Web) { ReferenceHandler = ReferenceHandler.Preserve };
+
         protected readonly FakeApi Api = new();
         protected readonly Notifications Notifications = new();
 

@@ -1,7 +1,6 @@
 using BriveRen.Shared.Models;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using Microsoft.AspNetCore.Components.Web;
 
 namespace BriveRen.Shared.Components.Cards
 {
@@ -137,7 +136,7 @@ namespace BriveRen.Shared.Components.Cards
             builder.AddAttribute(1, "type", "button");
             builder.AddAttribute(2, "class", "btn btn-link text-white fs-2");
             builder.AddAttribute(3, "title", title);
-            builder.AddAttribute(4, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => onClick.InvokeAsync()));
+            builder.AddAttribute(4, "onclick", onClick);
             builder.AddMarkupContent(5, $"<i class=\"bi {icon}\"></i>");
             builder.CloseElement();
             builder.CloseRegion();
