@@ -100,7 +100,7 @@ app.MapPost("/api/app/feedbacks", (CardItem card, HttpRequest request, Applicati
 });
 
 app.MapGet("/api/app/search", (string q, HttpRequest request, ApplicationDbContext db) =>
-    Cards(Published(db).Where(i => i.Title!.Contains(q) || i.Teaser!.Contains(q) || i.Text!.Contains(q)).ToList(), db, CallerId(request)));
+    Cards(Published(db).Where(i => EF.Functions.Like(i.Title, $"%{q}%") || EF.Functions.Like(i.Teaser, $"%{q}%") || EF.Functions.Like(i.Text, $"%{q}%")).ToList(), db, CallerId(request)));
 
 // Writes to items and categories need a valid Bearer.
 var writes = app.MapGroup("/api").AddEndpointFilter(async (context, next) =>
