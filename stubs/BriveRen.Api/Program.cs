@@ -100,7 +100,10 @@ app.MapPost("/api/app/feedbacks", (CardItem card, HttpRequest request, Applicati
 });
 
 app.MapGet("/api/app/search", (string q, HttpRequest request, ApplicationDbContext db) =>
-    Cards(Published(db).Where(i => EF.Functions.Like(i.Title, $"%{q}%") || EF.Functions.Like(i.Teaser, $"%{q}%") || EF.Functions.Like(i.Text, $"%{q}%")).ToList(), db, CallerId(request)));
+{
+    var pattern = $"%{q}%";
+    return Cards(Published(db).Where(i => EF.Functions.Like(i.Title, pattern) || EF.Functions.Like(i.Teaser, pattern) || EF.Functions.Like(i.Text, pattern)).ToList(), db, CallerId(request));
+});
 
 // Writes to items and categories need a valid Bearer.
 var writes = app.MapGroup("/api").AddEndpointFilter(async (context, next) =>
