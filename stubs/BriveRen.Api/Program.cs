@@ -70,6 +70,9 @@ app.MapPost("/api/app/profiles", (UserProfile profile, HttpRequest request, Appl
     user.LastName = profile.LastName;
     user.Email = profile.Email;
     user.Description = profile.Description;
+    user.MorningPrayer = profile.MorningPrayer;
+    user.EveningPrayer = profile.EveningPrayer;
+    user.DailyPsalm = profile.DailyPsalm;
     db.SaveChanges();
     return Results.Ok();
 });

@@ -7,7 +7,7 @@ namespace BriveRen.Tests
 {
     /// <summary>
     /// UserProfile and CardItem.GetTeaser on SQLite in memory, its schema made by Migrate(), that
-    /// is, by InitialMigration.
+    /// is, by InitialMigration and Reminders.
     /// </summary>
     public class DataTests : IDisposable
     {

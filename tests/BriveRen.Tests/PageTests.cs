@@ -124,7 +124,7 @@ namespace BriveRen.Tests
             SignIn();
             Api.Answers["GET /api/users/current"] = new UserProfile
             {
-                FirstName = "Ada", LastName = "Nordmann", CreatedDate = DateTime.Today.AddDays(-3), DaysInAppCount = 4, LikeCount = 2, FavouriteCount = 1
+                FirstName = "Ada", LastName = "Nordmann", CreatedDate = DateTime.Today.AddDays(-3), DaysInAppCount = 4, LikeCount = 2, FavouriteCount = 1, EveningPrayer = true
             };
             Api.Answers["POST /api/app/profiles"] = HttpStatusCode.OK;
             var cut = Render<Profile>();
@@ -138,6 +138,11 @@ namespace BriveRen.Tests
             cut.WaitForAssertion(() => Assert.Contains("Changes were stored", cut.Find(".alert").TextContent));
             Assert.Contains("\"firstName\":\"Adah\"", Api.Last("POST /api/app/profiles").Body);
             Assert.Equal("Bearer tok", Api.Last("POST /api/app/profiles").Request.Headers.Authorization?.ToString());
+
+            Assert.Equal([false, true, false], cut.FindAll("input[role=switch]").Select(s => s.HasAttribute("checked")));
+            cut.FindAll("input[role=switch]")[0].Change(true);
+            cut.FindAll("form")[0].Submit();
+            cut.WaitForAssertion(() => Assert.Contains("\"morningPrayer\":true,\"eveningPrayer\":true,\"dailyPsalm\":false", Api.Last("POST /api/app/profiles").Body));
 
             cut.FindAll("form")[2].Submit();
 

@@ -49,11 +49,12 @@ namespace BriveRen.Wasm.Pages
         private const string NotificationScript = "<script type=\"text/javascript\">\r\n                async function run() {\r\n                    // A service worker must be registered in order to send notifications on iOS\r\n                    const registration = await navigator.serviceWorker.register(\r\n                        \"/service-worker.js\",\r\n                        {\r\n                            scope: \"./\",\r\n                        }\r\n                    );\r\n\r\n                    const button = document.getElementById(\"subscribe\");\r\n                    button.addEventListener(\"click\", async () => {\r\n                        alert(\"Get ready!\");\r\n                        // Triggers popup to request access to send notifications\r\n                        const result = await window.Notification.requestPermission();\r\n\r\n                        // If the user rejects the permission result will be \"denied\"\r\n                        if (result === \"granted\") {\r\n                            // You must use the service worker notification to show the notification\r\n                            // Using new Notification(\"Hello World\", { body: \"My first notification on iOS\"}) does not work on iOS\r\n                            // despite working on other platforms\r\n                            await registration.showNotification(\"Hello World\", {\r\n                                body: \"My first notification on iOS\",\r\n                            });\r\n                        }\r\n                    });\r\n                }\r\n\r\n                run();\r\n            </script>";
 
         /// <summary>
-        /// Reminder switch values live only in this component. They start false on every load.
+        /// Reminder switch values are kept on userProfile, so PostData sends them and
+        /// GetProfileInfo loads them.
         /// </summary>
-        public bool MorningPrayer { get; set; }
-        public bool EveningPrayer { get; set; }
-        public bool DailyPsalm { get; set; }
+        public bool MorningPrayer { get => userProfile.MorningPrayer; set => userProfile.MorningPrayer = value; }
+        public bool EveningPrayer { get => userProfile.EveningPrayer; set => userProfile.EveningPrayer = value; }
+        public bool DailyPsalm { get => userProfile.DailyPsalm; set => userProfile.DailyPsalm = value; }
         [Inject]
         private NavigationManager NavManager { get; set; }
 
@@ -194,9 +195,8 @@ namespace BriveRen.Wasm.Pages
                 builder.AddAttribute(77, "class", "fs-5 w-75 m-auto fw-bolder");
                 builder.OpenComponent<Switch>(78);
                 builder.AddComponentParameter(79, "Label", "Morning prayer");
-                // The three reminder switches bind to this component's own properties, not to
-                // userProfile. PostData sends userProfile, so these values are not part of that
-                // request.
+                // The three reminder switches bind to this component's properties, which read and
+                // write userProfile, so PostData sends them with the rest of the profile.
                 builder.AddComponentParameter(80, "Value", MorningPrayer);
                 builder.AddComponentParameter(81, "ValueChanged", EventCallback.Factory.Create<bool>(this, value => MorningPrayer = value));
                 builder.AddComponentParameter(82, "ValueExpression", (Expression<Func<bool>>)(() => MorningPrayer));

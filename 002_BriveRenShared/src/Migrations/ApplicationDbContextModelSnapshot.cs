@@ -35,6 +35,9 @@ namespace BriveRen.Shared.Migrations
                     b.Property<DateTime?>("CreatedDate")
                         .HasColumnType("TEXT");
 
+                    b.Property<bool>("DailyPsalm")
+                        .HasColumnType("INTEGER");
+
                     b.Property<string>("Description")
                         .HasColumnType("TEXT");
 
@@ -43,6 +46,9 @@ namespace BriveRen.Shared.Migrations
                         .HasColumnType("TEXT");
 
                     b.Property<bool>("EmailConfirmed")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<bool>("EveningPrayer")
                         .HasColumnType("INTEGER");
 
                     b.Property<DateTime?>("Expires")
@@ -74,6 +80,9 @@ namespace BriveRen.Shared.Migrations
 
                     b.Property<DateTimeOffset?>("LockoutEnd")
                         .HasColumnType("TEXT");
+
+                    b.Property<bool>("MorningPrayer")
+                        .HasColumnType("INTEGER");
 
                     b.Property<string>("NormalizedEmail")
                         .HasMaxLength(256)

@@ -23,6 +23,10 @@ namespace BriveRen.Shared.Models
         public bool? IsActive { get; set; }
         public bool? IsDeleted { get; set; }
 
+        public bool MorningPrayer { get; set; }
+        public bool EveningPrayer { get; set; }
+        public bool DailyPsalm { get; set; }
+
         public Guid? GetGuid()
         {
             return Guid.Parse(Id);

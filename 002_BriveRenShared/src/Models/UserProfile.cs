@@ -26,6 +26,9 @@ namespace BriveRen.Shared.Models
             PasswordUpdated = user.PasswordUpdated;
             Role = user.Role;
             StartPage = user.StartPage;
+            MorningPrayer = user.MorningPrayer;
+            EveningPrayer = user.EveningPrayer;
+            DailyPsalm = user.DailyPsalm;
             // UserId is set above, so UserGuid can be used here; the queries rely on that order.
             if ( dbContext != null)
             {
@@ -110,5 +113,8 @@ namespace BriveRen.Shared.Models
 
         public int ShareCount { get; set; }
         public int DaysInAppCount { get; set; }
+        public bool MorningPrayer { get; set; }
+        public bool EveningPrayer { get; set; }
+        public bool DailyPsalm { get; set; }
     }
 }
