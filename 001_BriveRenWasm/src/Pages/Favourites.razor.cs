@@ -128,7 +128,7 @@ public class Favourites : ComponentBase
     }
     /// <summary>
     /// This is async void, so an exception thrown by the request is not observed by the caller. The
-    /// local flag flips before the post, and a failed post leaves the card showing the new state.
+    /// local flag flips before the post, and a rejected post flips it back.
     /// </summary>
     public async void LikeThis(CardItem cardItem)
     {
@@ -136,7 +136,7 @@ public class Favourites : ComponentBase
         // A null IsLiked is treated as false, so the first click sets it to true.
         if (cardItem.IsLiked.GetValueOrDefault()) cardItem.IsLiked = false;
         else cardItem.IsLiked = true;
-        await UpdateFeedback(cardItem);
+        if (!await UpdateFeedback(cardItem)) { cardItem.IsLiked = !cardItem.IsLiked; StateHasChanged(); }
     }
     public async void FavouriteThis(CardItem cardItem)
     {
@@ -145,9 +145,9 @@ public class Favourites : ComponentBase
         // card stays listed until the page reloads.
         if (cardItem.IsFavourite.GetValueOrDefault()) cardItem.IsFavourite = false;
         else cardItem.IsFavourite = true;
-        await UpdateFeedback(cardItem);
+        if (!await UpdateFeedback(cardItem)) { cardItem.IsFavourite = !cardItem.IsFavourite; StateHasChanged(); }
     }
-    private async Task UpdateFeedback(CardItem cardItem)
+    private async Task<bool> UpdateFeedback(CardItem cardItem)
     {
         // The token is re-read from local storage on every post, so a token stored after the page
         // loaded is still sent.
@@ -156,6 +156,7 @@ public class Favourites : ComponentBase
         // those flags.
         var response = await httpClient.PostAsJsonAsync($"{BaseUrl}/api/app/feedbacks", cardItem);
         bool responseIsSuccessCode = response.IsSuccessStatusCode;
+        return responseIsSuccessCode;
     }
 
 }

@@ -104,7 +104,7 @@ namespace BriveRen.Wasm.Pages
         }
         /// <summary>
         /// This is async void, so a failing request is not observed. The flag flips locally before
-        /// the post and stays flipped even if the server rejects it.
+        /// the post and flips back if the server rejects it.
         /// </summary>
         public async void LikeThis(CardItem cardItem)
         {
@@ -112,7 +112,7 @@ namespace BriveRen.Wasm.Pages
             // A null IsLiked counts as false, so the first click likes the card.
             if (cardItem.IsLiked.GetValueOrDefault()) cardItem.IsLiked = false;
             else cardItem.IsLiked = true;
-            await UpdateFeedback(cardItem);
+            if (!await UpdateFeedback(cardItem)) { cardItem.IsLiked = !cardItem.IsLiked; StateHasChanged(); }
         }
         public async void FavouriteThis(CardItem cardItem)
         {
@@ -120,7 +120,7 @@ namespace BriveRen.Wasm.Pages
             // A null IsFavourite counts as false, so the first click saves the card.
             if (cardItem.IsFavourite.GetValueOrDefault()) cardItem.IsFavourite = false;
             else cardItem.IsFavourite = true;
-            await UpdateFeedback(cardItem);
+            if (!await UpdateFeedback(cardItem)) { cardItem.IsFavourite = !cardItem.IsFavourite; StateHasChanged(); }
         }
         /// <summary>
         /// Sharing only ever sets the flag to true; calling it again re-posts the same state.
@@ -131,13 +131,14 @@ namespace BriveRen.Wasm.Pages
             cardItem.IsShared = true;
             await UpdateFeedback(cardItem);
         }
-        private async Task UpdateFeedback(CardItem cardItem)
+        private async Task<bool> UpdateFeedback(CardItem cardItem)
         {
             // The token is read again before each post, so it reflects local storage at the moment
             // of the click.
             await httpClient.AddToken(_localStorage);
             var response = await httpClient.PostAsJsonAsync($"{BaseUrl}/api/app/feedbacks", cardItem);
             bool responseIsSuccessCode = response.IsSuccessStatusCode;
+            return responseIsSuccessCode;
         }
 
     }

@@ -27,6 +27,9 @@ namespace BriveRen.Shared.Services
 
 		public async Task SendNotificationAsync(Item item)
         {
+            // A start that failed, or a connection that closed, is started again before sending.
+            if (_hubConnection.State == HubConnectionState.Disconnected)
+                await _hubConnection.StartAsync();
             await _hubConnection.SendAsync("SendNotification", item);
         }
 
