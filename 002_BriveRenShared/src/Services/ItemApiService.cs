@@ -17,36 +17,36 @@ namespace BriveRen.Shared.Services
             PropertyNameCaseInsensitive = true
         };
 
-        public ItemApiService(HttpClient httpClient, NavigationManager manager, INotificationService notificationservice)
+        public ItemApiService(HttpClient httpClient, NavigationManager manager, INotificationService notificationService)
         {
             _httpClient = httpClient;
             _httpClient.BaseAddress = new Uri(manager.BaseUri);
-            _notificationService = notificationservice;
+            _notificationService = notificationService;
         }
 
         public async Task<List<Item>> GetItemsAsync()
         {
-            var db = await _httpClient.GetFromJsonAsync<IEnumerable<Item>>("/api/items", options);
-            return db?.ToList() ?? [];
+            var items = await _httpClient.GetFromJsonAsync<IEnumerable<Item>>("/api/items", options);
+            return items?.ToList() ?? [];
         }
         public async Task<Item> GetItemByIdAsync(int id)
         {
             return await _httpClient.GetFromJsonAsync<Item>($"/api/items/{id}", options);
         }
-        public async Task<Item?> CreateItemAsync(Item Item)
+        public async Task<Item?> CreateItemAsync(Item item)
         {
-            var response = await _httpClient.PostAsJsonAsync("/api/items", Item);
+            var response = await _httpClient.PostAsJsonAsync("/api/items", item);
             response.EnsureSuccessStatusCode();
-            var post = await response.Content.ReadFromJsonAsync<Item>();
-            if (post != null)
-                await _notificationService.SendNotificationAsync(post);
-            return post;
+            var createdItem = await response.Content.ReadFromJsonAsync<Item>();
+            if (createdItem != null)
+                await _notificationService.SendNotificationAsync(createdItem);
+            return createdItem;
         }
-        public async Task UpdateItemAsync(Item Item)
+        public async Task UpdateItemAsync(Item item)
         {
-            var response = await _httpClient.PutAsJsonAsync($"/api/items/{Item.ItemId}", Item, options) ;
+            var response = await _httpClient.PutAsJsonAsync($"/api/items/{item.ItemId}", item, options) ;
             response.EnsureSuccessStatusCode();
-            await _notificationService.SendNotificationAsync(Item);
+            await _notificationService.SendNotificationAsync(item);
         }
         public async Task DeleteItemAsync(int id)
         {
@@ -56,16 +56,16 @@ namespace BriveRen.Shared.Services
 
         public async Task<List<Category>> GetCategoriesAsync()
         {
-            var db = await _httpClient.GetFromJsonAsync<IEnumerable<Category>>("/api/categories", options);
-            return db?.ToList() ?? [];
+            var categories = await _httpClient.GetFromJsonAsync<IEnumerable<Category>>("/api/categories", options);
+            return categories?.ToList() ?? [];
         }
         public async Task<Category?> GetCategoryByIdAsync(int id)
         {
             return await _httpClient.GetFromJsonAsync<Category>($"/api/categories/{id}", options);
         }
-        public async Task<Category?> CreateCategoryAsync(Category Category)
+        public async Task<Category?> CreateCategoryAsync(Category category)
         {
-            var response = await _httpClient.PostAsJsonAsync("/api/categories", Category, options);
+            var response = await _httpClient.PostAsJsonAsync("/api/categories", category, options);
             response.EnsureSuccessStatusCode();
             return await response.Content.ReadFromJsonAsync<Category>();
         }

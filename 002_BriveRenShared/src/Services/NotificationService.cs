@@ -16,8 +16,8 @@ namespace BriveRen.Shared.Services
                 .WithUrl(navigationManager.ToAbsoluteUri("/NotificationHub"))
                 .Build();
 
-            _hubConnection.On<Item>("ItemChanged", (post) => {
-				ItemChanged?.Invoke(post);
+            _hubConnection.On<Item>("ItemChanged", (item) => {
+				ItemChanged?.Invoke(item);
 			});
 
             _ = _hubConnection.StartAsync();
