@@ -65,9 +65,7 @@ public class Favourites : ComponentBase
                 // pick the same card.
                 if (string.IsNullOrEmpty(item.ShortVideo))
                 {
-                    // This cast throws InvalidCastException if an item in Data is a CardItem that
-                    // is not an Item.
-                    if (string.IsNullOrEmpty(((Item)item).BackgroundVideo))
+                    if (string.IsNullOrEmpty(item.BackgroundVideo))
                     {
                         builder.OpenComponent<CardBackgroundImage>(18);
                         builder.AddComponentParameter(19, "item", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<CardItem>(item));
@@ -75,8 +73,8 @@ public class Favourites : ComponentBase
                         builder.AddComponentParameter(21, "IsLoggedIn", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(IsLoggedIn));
                         // Each lambda captures its own loop item, so a click reports the card it
                         // was raised from.
-                        builder.AddComponentParameter(22, "OnFavouriteClicked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback>(EventCallback.Factory.Create(this, (Action)(() => FavouriteThis(item)))));
-                        builder.AddComponentParameter(23, "OnLikeClicked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback>(EventCallback.Factory.Create(this, (Action)(() => LikeThis(item)))));
+                        builder.AddComponentParameter(22, "OnFavouriteClicked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback>(EventCallback.Factory.Create(this, () => FavouriteThis(item))));
+                        builder.AddComponentParameter(23, "OnLikeClicked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback>(EventCallback.Factory.Create(this, () => LikeThis(item))));
                         builder.CloseComponent();
                     }
                     else
@@ -85,8 +83,8 @@ public class Favourites : ComponentBase
                         builder.AddComponentParameter(13, "item", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<CardItem>(item));
                         builder.AddComponentParameter(14, "BaseUrl", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(BaseUrl));
                         builder.AddComponentParameter(15, "IsLoggedIn", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(IsLoggedIn));
-                        builder.AddComponentParameter(16, "OnFavouriteClicked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback>(EventCallback.Factory.Create(this, (Action)(() => FavouriteThis(item)))));
-                        builder.AddComponentParameter(17, "OnLikeClicked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback>(EventCallback.Factory.Create(this, (Action)(() => LikeThis(item)))));
+                        builder.AddComponentParameter(16, "OnFavouriteClicked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback>(EventCallback.Factory.Create(this, () => FavouriteThis(item))));
+                        builder.AddComponentParameter(17, "OnLikeClicked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback>(EventCallback.Factory.Create(this, () => LikeThis(item))));
                         builder.CloseComponent();
                     }
                 }
@@ -96,8 +94,8 @@ public class Favourites : ComponentBase
                     builder.AddComponentParameter(7, "item", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<CardItem>(item));
                     builder.AddComponentParameter(8, "BaseUrl", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(BaseUrl));
                     builder.AddComponentParameter(9, "IsLoggedIn", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(IsLoggedIn));
-                    builder.AddComponentParameter(10, "OnFavouriteClicked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback>(EventCallback.Factory.Create(this, (Action)(() => FavouriteThis(item)))));
-                    builder.AddComponentParameter(11, "OnLikeClicked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback>(EventCallback.Factory.Create(this, (Action)(() => LikeThis(item)))));
+                    builder.AddComponentParameter(10, "OnFavouriteClicked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback>(EventCallback.Factory.Create(this, () => FavouriteThis(item))));
+                    builder.AddComponentParameter(11, "OnLikeClicked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback>(EventCallback.Factory.Create(this, () => LikeThis(item))));
                     builder.CloseComponent();
                 }
             }

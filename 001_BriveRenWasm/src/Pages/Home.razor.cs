@@ -63,18 +63,18 @@ namespace BriveRen.Wasm.Pages
                         builder.AddComponentParameter(5, "item", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<CardItem>(item));
                         builder.AddComponentParameter(6, "BaseUrl", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(BaseUrl));
                         builder.AddComponentParameter(7, "IsLoggedIn", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(IsLoggedIn));
-                        builder.AddComponentParameter(8, "OnFavouriteClicked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback>(EventCallback.Factory.Create(this, (Action)(() => FavouriteThis(item)))));
-                        builder.AddComponentParameter(9, "OnLikeClicked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback>(EventCallback.Factory.Create(this, (Action)(() => LikeThis(item)))));
+                        builder.AddComponentParameter(8, "OnFavouriteClicked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback>(EventCallback.Factory.Create(this, () => FavouriteThis(item))));
+                        builder.AddComponentParameter(9, "OnLikeClicked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback>(EventCallback.Factory.Create(this, () => LikeThis(item))));
                         builder.CloseComponent();
                     }
-                    else if (!string.IsNullOrEmpty(((Item)item).BackgroundVideo))
+                    else if (!string.IsNullOrEmpty(item.BackgroundVideo))
                     {
                         builder.OpenComponent<CardBackgroundVideo>(10);
                         builder.AddComponentParameter(11, "item", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<CardItem>(item));
                         builder.AddComponentParameter(12, "BaseUrl", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(BaseUrl));
                         builder.AddComponentParameter(13, "IsLoggedIn", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(IsLoggedIn));
-                        builder.AddComponentParameter(14, "OnFavouriteClicked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback>(EventCallback.Factory.Create(this, (Action)(() => FavouriteThis(item)))));
-                        builder.AddComponentParameter(15, "OnLikeClicked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback>(EventCallback.Factory.Create(this, (Action)(() => LikeThis(item)))));
+                        builder.AddComponentParameter(14, "OnFavouriteClicked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback>(EventCallback.Factory.Create(this, () => FavouriteThis(item))));
+                        builder.AddComponentParameter(15, "OnLikeClicked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback>(EventCallback.Factory.Create(this, () => LikeThis(item))));
                         builder.CloseComponent();
                     }
                     else
@@ -83,8 +83,8 @@ namespace BriveRen.Wasm.Pages
                         builder.AddComponentParameter(17, "item", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<CardItem>(item));
                         builder.AddComponentParameter(18, "BaseUrl", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(BaseUrl));
                         builder.AddComponentParameter(19, "IsLoggedIn", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(IsLoggedIn));
-                        builder.AddComponentParameter(20, "OnFavouriteClicked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback>(EventCallback.Factory.Create(this, (Action)(() => FavouriteThis(item)))));
-                        builder.AddComponentParameter(21, "OnLikeClicked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback>(EventCallback.Factory.Create(this, (Action)(() => LikeThis(item)))));
+                        builder.AddComponentParameter(20, "OnFavouriteClicked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback>(EventCallback.Factory.Create(this, () => FavouriteThis(item))));
+                        builder.AddComponentParameter(21, "OnLikeClicked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback>(EventCallback.Factory.Create(this, () => LikeThis(item))));
                         builder.CloseComponent();
                     }
                 }

@@ -102,7 +102,7 @@ namespace BriveRen.Shared.Components.Editors
                 builder.AddAttribute(15, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => ToggleCategory(e, category)));
                 // If Categories is null this is null, and Blazor leaves the checked attribute out,
                 // the same as false.
-                builder.AddAttribute(16, "checked", (object?)CurrentItem.Categories?.Any(i => i.CategoryId == category.CategoryId));
+                builder.AddAttribute(16, "checked", CurrentItem.Categories?.Any(i => i.CategoryId == category.CategoryId));
                 builder.CloseElement();
                 builder.OpenElement(17, "label");
                 builder.AddAttribute(18, "class", "form-check-label");
