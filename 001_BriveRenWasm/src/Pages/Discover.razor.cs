@@ -41,11 +41,8 @@ namespace BriveRen.Wasm.Pages
             {
                 await Extensions.AddToken(httpClient, _localStorage);
                 IsLoggedIn = await BriveRen.Wasm.Utils.Security.IsLoggedIn(_localStorage);
-                var result = await httpClient.GetFromJsonAsync<ListContent>(BaseUrl + "/api/app/search?q=" + Uri.EscapeDataString(SearchString));
-                teaserItems = result;
+                teaserItems = await httpClient.GetFromJsonAsync<ListContent>(BaseUrl + "/api/app/search?q=" + Uri.EscapeDataString(SearchString));
             }
-
-            return;
         }
     }
 }

@@ -118,11 +118,9 @@ public class Favourites : ComponentBase
         // With no APIBaseUrl configured, the requests use a path relative to the app's own base
         // address.
         BaseUrl = Configuration["APIBaseUrl"] ?? string.Empty;
-        var result = await httpClient.GetFromJsonAsync<ListContent>(BaseUrl + "/api/app/favourites");
-        
         // If the response body is JSON null, listContent stays null and the loading message stays
         // up.
-        listContent = result;
+        listContent = await httpClient.GetFromJsonAsync<ListContent>(BaseUrl + "/api/app/favourites");
     }
     /// <summary>
     /// This is async void, so an exception thrown by the request is not observed by the caller. The
@@ -153,8 +151,7 @@ public class Favourites : ComponentBase
         // The whole card is posted with its updated flags, and the server reads the change from
         // those flags.
         var response = await httpClient.PostAsJsonAsync($"{BaseUrl}/api/app/feedbacks", cardItem);
-        bool responseIsSuccessCode = response.IsSuccessStatusCode;
-        return responseIsSuccessCode;
+        return response.IsSuccessStatusCode;
     }
 
 }

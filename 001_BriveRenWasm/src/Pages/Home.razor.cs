@@ -99,8 +99,7 @@ namespace BriveRen.Wasm.Pages
             BaseUrl = Configuration["APIBaseUrl"] ?? string.Empty;
             // Unlike Favourites, a visitor is not redirected. The flag only reaches the cards.
             IsLoggedIn = await Security.IsLoggedIn(_localStorage);
-            var result =  await httpClient.GetFromJsonAsync<ListContent>(BaseUrl + "/api/app/teasers");
-            listContent = result;
+            listContent = await httpClient.GetFromJsonAsync<ListContent>(BaseUrl + "/api/app/teasers");
         }
         /// <summary>
         /// This is async void, so a failing request is not observed. The flag flips locally before
@@ -137,8 +136,7 @@ namespace BriveRen.Wasm.Pages
             // of the click.
             await httpClient.AddToken(_localStorage);
             var response = await httpClient.PostAsJsonAsync($"{BaseUrl}/api/app/feedbacks", cardItem);
-            bool responseIsSuccessCode = response.IsSuccessStatusCode;
-            return responseIsSuccessCode;
+            return response.IsSuccessStatusCode;
         }
 
     }

@@ -19,8 +19,7 @@ namespace BriveRen.Shared.Models
 
         private static byte[] SecretKey
         {
-            get{var key = "<jwt-signing-key>";
-                    return System.Text.Encoding.ASCII.GetBytes(key); }
+            get {return System.Text.Encoding.ASCII.GetBytes("<jwt-signing-key>");}
         }
 
         public bool IsValid
