@@ -37,10 +37,9 @@ namespace BriveRen.Shared.Models
                     if (res != null && res.ContainsKey("sub") && res.ContainsKey("expires"))
                     {
 						sub = res["sub"]?.ToString() ?? "";
-						string xExpires = res["expires"]?.ToString() ?? "";
-						DateTime x = DateTime.Now;
-						DateTime.TryParse(xExpires, out x);
-                        expires = x;
+						string expiresText = res["expires"]?.ToString() ?? "";
+						DateTime.TryParse(expiresText, out DateTime parsedExpires);
+                        expires = parsedExpires;
                         if (expires > DateTime.Now)
                         {
 							if (res.ContainsKey("userid"))
@@ -122,11 +121,11 @@ namespace BriveRen.Shared.Models
             {
                 this.sub = user.UserName;
                 expires = DateTime.Now.AddMinutes(expiresInMinutes);
-                System.DateTime diff = expires.Subtract(new System.TimeSpan(DateTime.Parse("1/1/1970").Ticks));
+                System.DateTime diff = expires.Subtract(new System.TimeSpan(DateTime.UnixEpoch.Ticks));
                 var payload = new Dictionary<string, object>
                 {
                     {"sub", sub},
-                    {"exp", diff.Ticks/10000},
+                    {"exp", diff.Ticks/TimeSpan.TicksPerMillisecond},
                     {"expires", expires.ToString()},
                     {"role", user.Role},
                     {"username", user.UserName},
