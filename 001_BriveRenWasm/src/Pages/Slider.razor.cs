@@ -52,11 +52,10 @@ namespace BriveRen.Wasm.Pages
 
             // C# keeps the sign of the dividend, so from index 0 this gives -1 and the indexer
             // throws; the markup hides Previous on the first slide.
-            var nextIndex = (activeIndex - 1) % slides.Count;
-            slides[nextIndex].IsActive = true;
+            var previousIndex = (activeIndex - 1) % slides.Count;
+            slides[previousIndex].IsActive = true;
             LastSlide = false;
-            // True only when the new index is 0.
-            FirstSlide = nextIndex + 1 == 1;
+            FirstSlide = previousIndex == 0;
         }
 
         private void Complete()
