@@ -461,7 +461,7 @@ namespace BriveRen.Wasm.Pages
             await httpClient.AddToken(_localStorage);
             // The URL is built by plain concatenation, so APIBaseUrl must not end with a slash. An
             // absent setting yields a relative path.
-            var response = await httpClient.PostAsJsonAsync(Configuration["APIBaseUrl"] + $"/api/app/profiles", userProfile);
+            var response = await httpClient.PostAsJsonAsync(Configuration["APIBaseUrl"] + "/api/app/profiles", userProfile);
             if (response.IsSuccessStatusCode)
             {
                 UpdateResult = "Changes were stored";    
@@ -487,7 +487,7 @@ namespace BriveRen.Wasm.Pages
 
                 try
                 {
-                    userProfile = await httpClient.GetFromJsonAsync<UserProfile>(Configuration["APIBaseUrl"] + $"/api/users/current");
+                    userProfile = await httpClient.GetFromJsonAsync<UserProfile>(Configuration["APIBaseUrl"] + "/api/users/current");
 
                     // A successful response with no body counts as a stale session. The stored
                     // token is cleared and the page falls back to the log-in form.
@@ -512,7 +512,7 @@ namespace BriveRen.Wasm.Pages
         private async Task LogIn()
         {
             
-            HttpResponseMessage response = await httpClient.PostAsJsonAsync(Configuration["APIBaseUrl"] + $"/api/auth", LogInCredentials);
+            HttpResponseMessage response = await httpClient.PostAsJsonAsync(Configuration["APIBaseUrl"] + "/api/auth", LogInCredentials);
 
             if (response.IsSuccessStatusCode)
             {
