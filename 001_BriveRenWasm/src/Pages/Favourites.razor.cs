@@ -38,8 +38,8 @@ public class Favourites : ComponentBase
     protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
     {
         builder.OpenComponent<PageTitle>(0);
-        builder.AddAttribute(1, "ChildContent", ((Microsoft.AspNetCore.Components.RenderFragment)((builder2) => {
-            builder2.AddContent(2, "Feed");
+        builder.AddAttribute(1, "ChildContent", ((Microsoft.AspNetCore.Components.RenderFragment)((title) => {
+            title.AddContent(2, "Feed");
         })));
         builder.CloseComponent();
         // A null list means the fetch has not finished, so the page shows a loading message until

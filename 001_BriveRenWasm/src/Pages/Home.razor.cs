@@ -37,8 +37,8 @@ namespace BriveRen.Wasm.Pages
         protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
         {
             builder.OpenComponent<PageTitle>(0);
-            builder.AddAttribute(1, "ChildContent", ((Microsoft.AspNetCore.Components.RenderFragment)((builder2) => {
-            builder2.AddContent(2, "Feed");
+            builder.AddAttribute(1, "ChildContent", ((Microsoft.AspNetCore.Components.RenderFragment)((title) => {
+            title.AddContent(2, "Feed");
             })));
             builder.CloseComponent();
             // Shows a loading message until the teaser request completes or returns JSON null.
