@@ -64,7 +64,7 @@ namespace BriveRen.Shared.Components.Editors
             builder.OpenComponent<EditForm>(2);
             builder.AddAttribute(3, "Model", CurrentItem);
             builder.AddAttribute(4, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, HandleValidSubmit));
-            builder.AddAttribute(5, "FormName", "ItemEdid");
+            builder.AddAttribute(5, "FormName", "ItemEdit");
             // The EditContext argument is not used. The form body reads CurrentItem directly,
             // which is the same object passed as Model.
             builder.AddAttribute(6, "ChildContent", (RenderFragment<EditContext>)(context => BuildFormContent));
